@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly as an ItemCharacter.
+/// </summary>
+public class Coin : ItemCharacter
+{
+}

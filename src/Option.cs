@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Option
+{
+    public string text;
+    public Conversation outcome;
+}
