@@ -12,7 +12,26 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
+        internal virtual bool destroyed => false;
+
         public override string ToString() => name;
+
+        /// <summary>
+        /// As in Unity, a destroyed object equals null.
+        /// </summary>
+        public static bool operator ==(Object a, Object b) =>
+            a is null || b is null ? (a is null || a.destroyed) && (b is null || b.destroyed) : ReferenceEquals(a, b);
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
+
+        public static implicit operator bool(Object obj) => obj != null;
+
+        public override bool Equals(object other) => other is Object o && this == o;
+
+        public override int GetHashCode() => base.GetHashCode();
+
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            GameObject.all.Where(g => g.live).SelectMany(g => g.components).OfType<T>().ToArray();
 
         public static GameObject Instantiate(GameObject original) => original.Clone(null);
 
@@ -52,6 +71,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         bool _active = true;
         bool _destroyed;
+        internal override bool destroyed => _destroyed;
 
         /// <summary>
         /// The host's own: a prefab stands outside the scene, so it is not updated, found by tag or
@@ -148,6 +168,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
+        internal override bool destroyed => gameObject.destroyed || !gameObject.components.Contains(this);
 
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
