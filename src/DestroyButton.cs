@@ -15,8 +15,8 @@ public class DestroyButton : MonoBehaviour
         var player = GameObject.FindWithTag("Player").GetComponent<Inventory>();
         if (GetComponentInParent<ItemObject>().item.Name == "Cerveny gem")
         {
-            // Raises the red channel of the field; PostProcessing copies it into the material only
-            // in Awake.
+            // Raises the red channel of the field; PostProcessing hands it to its material each
+            // frame.
             GameObject.FindWithTag("MainCamera").GetComponent<PostProcessing>().intensity.r=1;
             player.transform.position = new Vector3(13f, -19f);
             Destroy(GameObject.FindWithTag("Brother"));

@@ -9,8 +9,8 @@ public class PostProcessing : MonoBehaviour
     public int colorResolution;
     Material material;
     /// <summary>
-    /// Uniforms are set once here, so later inspector or script changes to these fields reach the
-    /// shader only after Awake runs again.
+    /// Uniforms are set here; the tint is handed on again each frame in OnRenderImage, so changes
+    /// made in play reach the shader.
     /// </summary>
     void Awake()
     {
@@ -25,6 +25,7 @@ public class PostProcessing : MonoBehaviour
     {
         // Point filtering keeps the downsampled pixels hard-edged instead of blurred.
         source.filterMode = FilterMode.Point;
+        material.SetColor("_intensity",intensity);
         Graphics.Blit(source,destination,material);
     }
 }
