@@ -21,9 +21,8 @@ public class SaveData
         GameObject player = GameObject.FindWithTag("Player");
         energy = player.GetComponent<Movement>().energy;
         inventoryCapacity = player.GetComponent<Inventory>().inventoryCapacity;
-        // Array sized by capacity; visible plus hidden items must not exceed it or the writes run
-        // past the end. Unused slots stay null.
-        inventory = new string[inventoryCapacity];
+        // One entry for each visible and hidden item, since hidden markers have no limit.
+        inventory = new string[player.GetComponent<Inventory>().items.Count + player.GetComponent<Inventory>().hiddenItems.Count];
         int i = 0;
         foreach (Item item in player.GetComponent<Inventory>().items)
         {
