@@ -111,7 +111,7 @@ public static class Scenes
         }
         ((RectTransform)windowPrefab.transform.Find("Options")).sizeDelta = new Vector2(300, 120);
 
-        slotPrefab = Prefab("Slot", typeof(RectTransform), typeof(Image));
+        slotPrefab = Prefab("Slot", typeof(RectTransform), typeof(Image), typeof(ClickableItemObject));
         portalPrefab = Prefab("Portal", typeof(SpriteRenderer));
         var discard = Prefab("Discard", typeof(RectTransform), typeof(DestroyButton));
         Set(discard.GetComponent<DestroyButton>(), "spawnPrefab", portalPrefab);
@@ -253,12 +253,17 @@ public static class Scenes
     public static void Pick(string text) =>
         Buttons().Single(b => b.GetComponentInChildren<TMP_Text>().text == text).GetComponent<ConversationOptionButton>().Click();
 
-    public static void Hover(ItemObject icon, bool enter)
+    /// <summary>
+    /// The pointer enters or leaves a UI object: the event system tells each of its handlers.
+    /// </summary>
+    public static void Hover(GameObject target, bool enter)
     {
         var pointer = new PointerEventData(EventSystem.current);
         if (enter)
-            icon.OnPointerEnter(pointer);
+            foreach (var handler in target.GetComponents<IPointerEnterHandler>())
+                handler.OnPointerEnter(pointer);
         else
-            icon.OnPointerExit(pointer);
+            foreach (var handler in target.GetComponents<IPointerExitHandler>())
+                handler.OnPointerExit(pointer);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using NUnit.Framework;
 using UnityEngine;
@@ -21,14 +22,21 @@ public class ItemTests : InGame
         Give("Kluc");
         Give("Elixir skakania");
         Frame();
-        Assert.That(OnCanvas<RectTransform>().Where(t => t.name == "Slot").Select(t => t.position.x), Is.EqualTo(new[] { 45f, 135f, 225f }));
+        var slots = OnCanvas<ClickableItemObject>();
+        Assert.That(slots.Select(s => s.transform.position.x), Is.EqualTo(new[] { 45f, 135f, 225f }));
+        var (log, console) = (new StringWriter(), Console.Out);
+        Console.SetOut(log);
+        Scenes.Hover(slots[0].gameObject, true);
+        Scenes.Hover(slots[0].gameObject, false);
+        Console.SetOut(console);
+        Assert.That(log.ToString(), Is.EqualTo("ENTERRR\nEXIT\n"));
         var icons = OnCanvas<ItemObject>();
         Assert.That(icons.Select(i => (i.item.Name, i.transform.position.x)), Is.EqualTo(new[] { ("Kluc", 45f), ("Elixir skakania", 135f) }));
 
-        Scenes.Hover(icons[0], true);
+        Scenes.Hover(icons[0].gameObject, true);
         Assert.That(icons[0].transform.Cast<Transform>().Select(t => t.name), Is.EqualTo(new[] { "Discard" }));
-        Scenes.Hover(icons[0], false);
-        Scenes.Hover(icons[1], true);
+        Scenes.Hover(icons[0].gameObject, false);
+        Scenes.Hover(icons[1].gameObject, true);
         Frame();
         Assert.That(icons[0].transform.childCount, Is.EqualTo(0));
         Assert.That(icons[1].transform.Cast<Transform>().Select(t => t.name), Is.EqualTo(new[] { "Discard", "Use" }));
@@ -37,7 +45,7 @@ public class ItemTests : InGame
         Assert.That(Player.GetComponent<Movement>().leapStrength, Is.EqualTo(1700).Within(0.01));
         Frame();
         var key = OnCanvas<ItemObject>().Single();
-        Scenes.Hover(key, true);
+        Scenes.Hover(key.gameObject, true);
         key.transform.Find("Discard").GetComponent<DestroyButton>().Destroy();
         Frame();
         Assert.That(Inventory.items, Is.Empty);
@@ -50,7 +58,7 @@ public class ItemTests : InGame
         Give("Cerveny gem");
         Frame();
         var icon = OnCanvas<ItemObject>().Single();
-        Scenes.Hover(icon, true);
+        Scenes.Hover(icon.gameObject, true);
         icon.transform.Find("Discard").GetComponent<DestroyButton>().Destroy();
         Frame();
 
