@@ -33,8 +33,6 @@ namespace UnityEngine
         {
         }
 
-        public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
-
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
