@@ -16,13 +16,14 @@ void Frames(int count)
 }
 
 GameObject Player() => GameObject.FindWithTag("Player");
+GameManager Manager() => GameObject.FindWithTag("GameController").GetComponent<GameManager>();
 string Items() => string.Join(", ", Player().GetComponent<Inventory>().items.Select(i => i.Name));
 
 SceneManager.LoadScene("Menu");
 Frames(1);
 Console.WriteLine($"Menu: scene {SceneManager.GetActiveScene().name}");
 
-GameObject.FindWithTag("GameController").GetComponent<GameManager>().Continue();
+Manager().Continue();
 Frames(10);
 var movement = Player().GetComponent<Movement>();
 Console.WriteLine($"Continue: scene {SceneManager.GetActiveScene().name}, player at {Player().transform.position}, energy {movement.energy}");
@@ -46,9 +47,9 @@ Input.PressKey(KeyCode.Escape);
 Frames(1);
 Console.WriteLine($"Escape: saved at {position}, scene {SceneManager.GetActiveScene().name}");
 
-GameObject.FindWithTag("GameController").GetComponent<GameManager>().Continue();
+Manager().Continue();
 Frames(1);
 Console.WriteLine($"Continue: scene {SceneManager.GetActiveScene().name}, player at {Player().transform.position}, items [{Items()}]");
 
 SceneManager.LoadScene("Menu");
-GameObject.FindWithTag("GameController").GetComponent<GameManager>().Quit();
+Manager().Quit();

@@ -71,9 +71,10 @@ public static class Scenes
     {
         const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly;
         var type = target.GetType();
-        while (type.GetField(field, flags) == null)
+        FieldInfo info;
+        while ((info = type.GetField(field, flags)) == null)
             type = type.BaseType;
-        type.GetField(field, flags).SetValue(target, value);
+        info.SetValue(target, value);
     }
 
     static T Person<T>(GameObject made) where T : Character
@@ -88,7 +89,7 @@ public static class Scenes
 
     static T Person<T>(string name, float x, float y) where T : Character => Person<T>(Make(name, x, y));
 
-    static void Needs(ObjectNeedCharacter person, string item, Conversation without, Conversation with)
+    static void Needs(Character person, string item, Conversation without, Conversation with)
     {
         Set(person, "item", Template(item));
         Set(person, "conversationWithoutObject", without);
@@ -179,10 +180,8 @@ public static class Scenes
         Set(Person<BasicCharacter>("Ryba", 12, 0), "conversation", Node("Co potrebujes?", Say("Klucik, prosim", End("Kluc")),
             Say("Drahokam", End("Cerveny gem")), Say("Siroky pohlad", End("Elixir sirokeho videnia")), Say("Zbohom", End())));
         Needs(Person<ObjectNeedCharacter>("Strazca", 15, 0), "Kluc", Node("Bez kluca neprejdes.", Say("Dobre", End())), Node("Mas kluc, prejdi.", Say("Vdaka", End())));
-        var thought = Person<ItemNeedThought>("Myslienka", 18, 0);
-        Set(thought, "item", Template("Elixir skakania"));
-        Set(thought, "conversationWithoutObject", Node("Keby som mal elixir...", Say("Hm", End())));
-        Set(thought, "conversationWithObject", Node("Das mi elixir skakania?", Say("Nech sa paci", End("Elixir zvacsenia", "Elixir skakania"))));
+        Needs(Person<ItemNeedThought>("Myslienka", 18, 0), "Elixir skakania", Node("Keby som mal elixir...", Say("Hm", End())),
+            Node("Das mi elixir skakania?", Say("Nech sa paci", End("Elixir zvacsenia", "Elixir skakania"))));
         var crab = Person<MultipleItemNeedCharacter>("Krab", 21, 0);
         crab.items = new List<Item> { Template("Coin"), Template("Kluc") };
         crab.conversations = new[] { "Nemas nic.", "Mas mincu.", "Mas kluc.", "Mas mincu aj kluc." }.Select(t => Node(t, Say("Ok", End()))).ToList();
