@@ -66,7 +66,7 @@ public class Movement : MonoBehaviour
             // Shrinks the leap acceleration linearly by leapStrength/leapDuration per second, so
             // it fades over about leapDuration seconds; e.g. strength 1000, duration 0.5 removes
             // 2000 per second.
-            _acceleration *= (_acceleration.magnitude - leapStrength / leapDuration * Time.deltaTime) /
+            _acceleration *= Mathf.Max(_acceleration.magnitude - leapStrength / leapDuration * Time.deltaTime, 0) /
                              _acceleration.magnitude;
         }
 

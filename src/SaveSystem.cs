@@ -93,9 +93,8 @@ public static class SaveSystem
     public static void Save()
     {
         BinaryFormatter formatter = new BinaryFormatter();
-        FileStream stream = new FileStream(Application.persistentDataPath + "/save.bin", FileMode.Create);
-
         SaveData data = new SaveData();
+        using FileStream stream = new FileStream(Application.persistentDataPath + "/save.bin", FileMode.Create);
         formatter.Serialize(stream, data);
         stream.Close();
     }
@@ -117,7 +116,7 @@ public static class SaveSystem
         }
         BinaryFormatter formatter = new BinaryFormatter();
         formatter.Binder = new SaveDataBinder();
-        FileStream stream = new FileStream(path, FileMode.Open);
+        using FileStream stream = new FileStream(path, FileMode.Open);
 
         SaveData data = formatter.Deserialize(stream) as SaveData;
         stream.Close();
