@@ -7,7 +7,7 @@ using UnityEngine;
 public abstract class Character : MonoBehaviour
 {
     GameObject _canvas;
-    protected GameObject _text;
+    protected GameObject _conversationObject;
     [SerializeField]
     GameObject conversationPrefab;
     
@@ -40,8 +40,8 @@ public abstract class Character : MonoBehaviour
     {
         // The dialogue is spawned under the tagged canvas and remembered so leaving the trigger
         // can close it.
-        _text = Instantiate(conversationPrefab, _canvas.transform);
-        _text.GetComponent<ConversationObject>().Setup(conversation,this);
+        _conversationObject = Instantiate(conversationPrefab, _canvas.transform);
+        _conversationObject.GetComponent<ConversationObject>().Setup(conversation,this);
         activeConversation = true;
     }
 
@@ -62,7 +62,7 @@ public abstract class Character : MonoBehaviour
     {
         if (other.gameObject.CompareTag("Player"))
         {
-            Destroy(_text);
+            Destroy(_conversationObject);
             activeConversation = false;
         }
     }
