@@ -15,9 +15,6 @@ public class PlayerRenderer : MonoBehaviour
         // The shader takes the angle in radians, measured clockwise, so degrees of z are inverted
         // and converted; 90 degrees gives 3π/2.
         material.SetFloat("_Angle",(360f - transform.rotation.eulerAngles.z)*Mathf.PI/180f);
-        var matts = GetComponent<MeshRenderer>();
-        var bruh = new List<Material>();
-        bruh.Add(material);
-        matts.SetMaterials(bruh);
+        GetComponent<MeshRenderer>().SetMaterials(new List<Material> { material });
     }
 }
