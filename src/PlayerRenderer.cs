@@ -14,7 +14,7 @@ public class PlayerRenderer : MonoBehaviour
     {
         // The shader takes the angle in radians, measured clockwise, so degrees of z are inverted
         // and converted; 90 degrees gives 3π/2.
-        material.SetFloat("_Angle",(360f - transform.rotation.eulerAngles.z)*Mathf.PI/180f);
+        material.SetFloat("_Angle",(360f - transform.rotation.eulerAngles.z)*Mathf.Deg2Rad);
         GetComponent<MeshRenderer>().SetMaterials(new List<Material> { material });
     }
 }

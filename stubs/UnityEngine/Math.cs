@@ -94,6 +94,7 @@ namespace UnityEngine
         public const float PI = MathF.PI;
         public const float Infinity = float.PositiveInfinity;
         public const float Rad2Deg = 180f / PI;
+        public const float Deg2Rad = PI / 180f;
 
         public static float Min(float a, float b) => Math.Min(a, b);
         public static int Min(int a, int b) => Math.Min(a, b);
