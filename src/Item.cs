@@ -86,12 +86,12 @@ public class Item
                 break;
             case "Elixir zmensenia":
                 GameObject.FindWithTag("Player").GetComponent<Inventory>().Remove(new Item("zmenseny",null,false,true));
-                GameObject.FindWithTag("Player").transform.localScale = new Vector3(1,1,1);
+                GameObject.FindWithTag("Player").transform.localScale = Vector3.one;
                 // Size 2 is the normal shader size, between 1 when small and 4 when large.
                 GameObject.FindWithTag("Player").GetComponent<PlayerRenderer>().material.SetFloat("_Size",2f);
                 break;
             case "Elixir zvacsenia":
-                GameObject.FindWithTag("Player").transform.localScale = new Vector3(1,1,1);
+                GameObject.FindWithTag("Player").transform.localScale = Vector3.one;
                 GameObject.FindWithTag("Player").GetComponent<PlayerRenderer>().material.SetFloat("_Size",2f);
                 break;
             case "Elixir sirokeho videnia":
