@@ -20,6 +20,6 @@ public class Conversation
                 return opt.outcome;
 
         // Reached only when no option carries the given text.
-        throw new System.Exception("Somehow you are calling Conversation.Pick() with a nonexistent option");
+        throw new System.Exception("Somehow you are calling Conversation.Choose() with a nonexistent option");
     }
 }
