@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Tilemaps;
@@ -41,7 +40,7 @@ public class SeaFloor : Tile
         UnityEngine.Random.InitState(position.x + 10009 * position.y);
         // A tile directly above makes this cell underground, otherwise it uses a surface sprite.
         if (tilemap.GetTile(position + Vector3Int.up) != null)
-            return undergroundSprites[Convert.ToInt16(UnityEngine.Random.Range(0, undergroundSprites.Count))];
-        return surfaceSprites[Convert.ToInt16(UnityEngine.Random.Range(0, surfaceSprites.Count))];
+            return undergroundSprites[UnityEngine.Random.Range(0, undergroundSprites.Count)];
+        return surfaceSprites[UnityEngine.Random.Range(0, surfaceSprites.Count)];
     }
 }
