@@ -52,13 +52,13 @@ public class SaveData
 
         Inventory playerInventory = player.GetComponent<Inventory>();
         playerInventory.inventoryCapacity = inventoryCapacity;
-        foreach (string item in inventory)
+        foreach (string itemName in inventory)
         {
-            Item i = Item.FindItem(item);
+            Item i = Item.FindItem(itemName);
             // Null slots and unknown names are skipped so a partly filled inventory loads cleanly.
             if (i != null && i.Name != "")
             {
-                playerInventory.Add(Item.FindItem(item));
+                playerInventory.Add(Item.FindItem(itemName));
             }
         }
     }
