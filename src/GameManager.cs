@@ -28,9 +28,9 @@ public class GameManager : MonoBehaviour
     {
         // Must match the path SaveSystem writes, or the reset would leave the old save in place.
         string path = Application.persistentDataPath + "/save.bin";
-        if (System.IO.File.Exists(path))
+        if (File.Exists(path))
         {
-            System.IO.File.Delete(path);
+            File.Delete(path);
         }
         Continue();
     }
