@@ -58,7 +58,7 @@ public class SaveData
             // Null slots and unknown names are skipped so a partly filled inventory loads cleanly.
             if (i != null && i.Name != "")
             {
-                playerInventory.Add(Item.FindItem(itemName));
+                playerInventory.Add(i);
             }
         }
     }
